@@ -33,6 +33,7 @@ public partial class App : Application, Microsoft.UI.Xaml.Markup.IXamlMetadataPr
             Exit();
             return;
         }
+        LoadSavedLanguage();
         _window = new MainWindow();
         _window.Activate();
     }
@@ -51,12 +52,15 @@ public partial class App : Application, Microsoft.UI.Xaml.Markup.IXamlMetadataPr
     private const uint MessageBoxSetForeground = 0x00010000;
     private const uint MessageBoxTopMost = 0x00040000;
 
+    /// <summary>Where the chosen language is saved; MainWindow writes it.</summary>
+    internal static readonly string UiJsonPath = Path.Combine(
+        Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SoundCord", "ui.json");
+
     private static void LoadSavedLanguage()
     {
         try
         {
-            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                "SoundCord", "ui.json");
+            var path = UiJsonPath;
             if (!File.Exists(path)) return;
             using var doc = JsonDocument.Parse(File.ReadAllText(path));
             if (doc.RootElement.TryGetProperty("lang", out var v))

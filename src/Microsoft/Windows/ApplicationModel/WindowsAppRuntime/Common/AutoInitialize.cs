@@ -5,7 +5,7 @@ internal class AutoInitialize
     /// <summary>
     /// Runs when the module loads, before any WinRT type in this assembly is used.
     /// </summary>
-    [System.Runtime.CompilerServices.ModuleInitializer]
+    [global::System.Runtime.CompilerServices.ModuleInitializer]
     internal static void InitializeWindowsAppSDK()
     {
         Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS.AutoInitialize.AccessWindowsAppSDK();
