@@ -31,7 +31,7 @@ public sealed class MainWindow : Window
         _lang.Items.Add(_auto);
         _lang.Items.Add(new ComboBoxItem { Content = "中文" });
         _lang.Items.Add(new ComboBoxItem { Content = "English" });
-        _lang.SelectedIndex = Math.Max(0, Array.IndexOf(Modes, L.Mode));
+        _lang.SelectedIndex = Array.IndexOf(Modes, L.Mode);
         _lang.SelectionChanged += ChangeLanguage;
         _setDevice.Click += SetDevice;
         _kick.Click += Kick;
