@@ -13,12 +13,13 @@ public static class StandInServer
 {
     private const int SampleRate = 48000, ChunkFrames = SampleRate / 50;
 
+    public static readonly List<Device> Devices = JsonSerializer.Deserialize<List<Device>>(
+        File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "devices.json")), JsonSerializerOptions.Web)!;
+
     public static WebApplication Create(string[] args)
     {
-        var devices = JsonSerializer.Deserialize<List<Device>>(
-            File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "devices.json")), JsonSerializerOptions.Web)!;
-        var device = devices.First(d => d.In > 0);
-        var micOutput = devices.First(d => d.Out > 0);
+        var device = Devices.First(d => d.In > 0);
+        var micOutput = Devices.First(d => d.Out > 0);
         // Each listener's peer, with what cancels its stream: its leaving or a kick.
         var listeners = new ConcurrentDictionary<string, CancellationTokenSource>();
         long frames = 0, micBytes = 0;
@@ -57,7 +58,7 @@ public static class StandInServer
             device = device.Name, clients = listeners.Count, frames = Interlocked.Read(ref frames),
             mic_bytes = Interlocked.Read(ref micBytes), sr = SampleRate, ch = Channels(), mic_output = micOutput.Name,
         });
-        app.MapGet("/api/devices", () => new { devices = devices.Select((d, index) => new { index, d.Name, d.Host, d.In, d.Out }) });
+        app.MapGet("/api/devices", () => new { devices = Devices.Select((d, index) => new { index, d.Name, d.Host, d.In, d.Out }) });
         app.MapGet("/admin/api/clients", () =>
         {
             var clients = listeners.Select(l => new { peer = l.Key, alive = !l.Value.IsCancellationRequested }).ToList();
@@ -65,7 +66,7 @@ public static class StandInServer
         });
         app.MapGet("/admin/api/set-device", (string name) =>
         {
-            var found = devices.FirstOrDefault(d => d.Name == name && d.In > 0);
+            var found = Devices.FirstOrDefault(d => d.Name == name && d.In > 0);
             if (found is null) return Results.Json(new { ok = false, error = $"no input device named {name}" });
             device = found;
             return Results.Json(new { ok = true });

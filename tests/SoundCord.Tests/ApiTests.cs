@@ -1,7 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
 
@@ -10,8 +9,7 @@ namespace SoundCord.Tests;
 /// <summary>The window's jobs, run through Api against the server stand-in, a fresh one for each test.</summary>
 public sealed class ApiTests : IAsyncLifetime
 {
-    private static readonly List<Device> Devices = JsonSerializer.Deserialize<List<Device>>(
-        File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "devices.json")), JsonSerializerOptions.Web)!;
+    private static readonly List<Device> Devices = StandInServer.Devices;
     private WebApplication _server = null!;
 
     public async Task InitializeAsync()
