@@ -1,10 +1,10 @@
 namespace WinRT.SoundCordVtableClasses
 {
     /// <summary>
-    /// Tells WinRT interop which COM interfaces to expose for this type. Only IComponentConnector
-    /// is listed, which XAML uses to connect markup elements.
+    /// App exposes two interfaces. IApplicationOverrides lets the framework call OnLaunched, and
+    /// IXamlMetadataProvider lets XAML resolve this assembly's types.
     /// </summary>
-    internal sealed class SoundCord_MainWindowWinRTTypeDetails : global::WinRT.IWinRTExposedTypeDetails
+    internal sealed class SoundCord_AppWinRTTypeDetails : global::WinRT.IWinRTExposedTypeDetails
     {
         /// <inheritdoc/>
         public global::System.Runtime.InteropServices.ComWrappers.ComInterfaceEntry[] GetExposedInterfaces()
@@ -13,8 +13,13 @@ namespace WinRT.SoundCordVtableClasses
             {
                 new()
                 {
-                    IID = ABI.Microsoft.UI.Xaml.Markup.IComponentConnectorMethods.IID,
-                    Vtable = ABI.Microsoft.UI.Xaml.Markup.IComponentConnectorMethods.AbiToProjectionVftablePtr,
+                    IID = ABI.Microsoft.UI.Xaml.IApplicationOverridesMethods.IID,
+                    Vtable = ABI.Microsoft.UI.Xaml.IApplicationOverridesMethods.AbiToProjectionVftablePtr,
+                },
+                new()
+                {
+                    IID = ABI.Microsoft.UI.Xaml.Markup.IXamlMetadataProviderMethods.IID,
+                    Vtable = ABI.Microsoft.UI.Xaml.Markup.IXamlMetadataProviderMethods.AbiToProjectionVftablePtr,
                 },
             };
         }

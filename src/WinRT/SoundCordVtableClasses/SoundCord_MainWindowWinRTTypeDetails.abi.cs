@@ -1,10 +1,10 @@
 namespace WinRT.SoundCordVtableClasses
 {
     /// <summary>
-    /// Exposes only IXamlType for this type. Native callers can query only the interfaces listed in
-    /// this array through the COM wrapper.
+    /// Tells WinRT interop which COM interfaces to expose for this type. Only IComponentConnector
+    /// is listed, which XAML uses to connect markup elements.
     /// </summary>
-    internal sealed class SoundCord_SoundCord_XamlTypeInfo_XamlSystemBaseTypeWinRTTypeDetails : global::WinRT.IWinRTExposedTypeDetails
+    internal sealed class SoundCord_MainWindowWinRTTypeDetails : global::WinRT.IWinRTExposedTypeDetails
     {
         /// <inheritdoc/>
         public global::System.Runtime.InteropServices.ComWrappers.ComInterfaceEntry[] GetExposedInterfaces()
@@ -13,8 +13,8 @@ namespace WinRT.SoundCordVtableClasses
             {
                 new()
                 {
-                    IID = ABI.Microsoft.UI.Xaml.Markup.IXamlTypeMethods.IID,
-                    Vtable = ABI.Microsoft.UI.Xaml.Markup.IXamlTypeMethods.AbiToProjectionVftablePtr,
+                    IID = ABI.Microsoft.UI.Xaml.Markup.IComponentConnectorMethods.IID,
+                    Vtable = ABI.Microsoft.UI.Xaml.Markup.IComponentConnectorMethods.AbiToProjectionVftablePtr,
                 },
             };
         }
