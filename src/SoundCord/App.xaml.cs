@@ -60,9 +60,8 @@ public partial class App : Application, Microsoft.UI.Xaml.Markup.IXamlMetadataPr
     {
         try
         {
-            var path = UiJsonPath;
-            if (!File.Exists(path)) return;
-            using var doc = JsonDocument.Parse(File.ReadAllText(path));
+            if (!File.Exists(UiJsonPath)) return;
+            using var doc = JsonDocument.Parse(File.ReadAllText(UiJsonPath));
             if (doc.RootElement.TryGetProperty("lang", out var v))
             {
                 var lang = v.GetString();
