@@ -7,9 +7,9 @@ using WinRT;
 
 namespace SoundCord;
 
-[WinRT.WinRTExposedType(typeof(global::WinRT.SoundCordVtableClasses.SoundCord_AppWinRTTypeDetails))]
-[global::WinRT.WinRTRuntimeClassName("Microsoft.UI.Xaml.IApplicationOverrides")]
-public partial class App : Application, Microsoft.UI.Xaml.Markup.IXamlMetadataProvider
+[WinRTExposedType(typeof(WinRT.SoundCordVtableClasses.SoundCord_AppWinRTTypeDetails))]
+[WinRTRuntimeClassName("Microsoft.UI.Xaml.IApplicationOverrides")]
+public partial class App : Application, IXamlMetadataProvider
 {
     public App() { this.InitializeComponent(); }
     protected override void OnLaunched(LaunchActivatedEventArgs args)
